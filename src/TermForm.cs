@@ -670,9 +670,14 @@ public class TermForm : System.Windows.Forms.Form
 			return;
 		case "14":
 			param = "ExtIR";
+			if( data == "0" ) data = "38";
+			else if( data == "1" ) data = "56";
 			break;
 		case "15":
-			break;
+			if( token.Length < 5 ) return;
+
+			irControl.SetData("Macro", token[2] + "/" + token[3] + "/" + token[4]);
+			return;
 		case "21":
 			param = "Color";
 			if( data == "0" ) data = "1";
