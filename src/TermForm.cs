@@ -498,7 +498,7 @@ public class TermForm : System.Windows.Forms.Form
 		}
 		else if( c == '\r' )
 		{ // CR検出
-			if( respond.Length < 6 ) return;
+			if( respond.Length < 6 ) { respond = ""; return; }
 
 			// The prefix includes the slash, so "State/..." matches but a bare "State" does not.
 			switch( respond.Substring(0, 6) )
@@ -509,7 +509,7 @@ public class TermForm : System.Windows.Forms.Form
 				case "IR_Up/":  DispatchIR_Up();    break;
 			}
 
-			if( respond.Length < 8 ) return;
+			if( respond.Length < 8 ) { respond = ""; return; }
 			// A "StatVer/" reply is rewritten as a version state reply: "StatVer/0/12" becomes
 			// "State/01/0/12", which DispatchState shows in labelADCVer. Its prefix "StatVe"
 			// matches no case above, so it is dispatched only here.
