@@ -87,8 +87,14 @@ public class Terminal : CommBase
 		PropertyGrid grid = new PropertyGrid();
 		grid.Dock = DockStyle.Fill;
 		grid.SelectedObject = BaseTerm.settings;
+		Button ok = new Button();
+		ok.Dock = DockStyle.Bottom;
+		ok.Text = "OK";
+		ok.DialogResult = DialogResult.OK;
 		dialog.Text = "Settings";
+		dialog.AcceptButton = ok;
 		dialog.Controls.Add(grid);
+		dialog.Controls.Add(ok);
 		dialog.ShowDialog();
 		dialog.Dispose();
 	}

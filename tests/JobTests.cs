@@ -92,6 +92,7 @@ public class JobTests : IDisposable
 		Assert.Equal("20", h.Value(h.Room(3), "VolumeControl"));
 		Assert.Equal("R-3", h.Value(h.Room(3), "BalanceControl"));
 		Assert.Equal("On", h.Value(h.Room(3), "MuteControl"));
+		Assert.Equal("On", h.Find(h.Find(h.Room(3), "MuteControl"), "textBoxValue").Text);
 		Assert.Equal("Off", h.Value(h.Room(3), "LoudControl"));
 		Assert.Equal("On", h.Value(h.Room(3), "ThreeDControl"));
 		Assert.Equal("-3", h.Value(h.Room(3), "Eq100Control"));

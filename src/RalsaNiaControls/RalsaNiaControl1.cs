@@ -13,6 +13,7 @@ namespace RalsaNiaControls
 	{
 		private System.Windows.Forms.Label labelName;
 		private System.Windows.Forms.ComboBox comboBoxValue;
+		private System.Windows.Forms.TextBox textBoxValue;
 		private System.Windows.Forms.Button buttonDown;
 		private System.Windows.Forms.Button buttonUp;
 		public event RalsaNiaControl1_EventHandler Changed;
@@ -22,6 +23,7 @@ namespace RalsaNiaControls
 		private bool multiLine = false;
 		private bool nudgeView = true;
 		private bool requestState = true;
+		private bool dropDownView = true;
 		private bool fromCode = false;
 
 		public RalsaNiaControl1() {
@@ -32,6 +34,7 @@ namespace RalsaNiaControls
 		{
 			this.labelName = new System.Windows.Forms.Label();
 			this.comboBoxValue = new System.Windows.Forms.ComboBox();
+			this.textBoxValue = new System.Windows.Forms.TextBox();
 			this.buttonDown = new System.Windows.Forms.Button();
 			this.buttonUp = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -48,6 +51,13 @@ namespace RalsaNiaControls
 			this.comboBoxValue.Name = "comboBoxValue";
 			this.comboBoxValue.TabIndex = 0;
 			this.comboBoxValue.SelectedIndexChanged += new System.EventHandler(this.comboBoxValue_SelectedIndexChanged);
+			// 
+			// textBoxValue
+			// 
+			this.textBoxValue.Name = "textBoxValue";
+			this.textBoxValue.ReadOnly = true;
+			this.textBoxValue.TabStop = false;
+			this.textBoxValue.Visible = false;
 			// 
 			// buttonDown
 			// 
@@ -73,6 +83,7 @@ namespace RalsaNiaControls
 			// 
 			this.Controls.Add(this.labelName);
 			this.Controls.Add(this.comboBoxValue);
+			this.Controls.Add(this.textBoxValue);
 			this.Controls.Add(this.buttonDown);
 			this.Controls.Add(this.buttonUp);
 			this.Name = "RalsaNiaControl1";
@@ -101,11 +112,16 @@ namespace RalsaNiaControls
 			set { nudgeView = value; Arrange(); }
 		}
 		/// <summary>
-		/// Without it the value is only shown; it changes by nudging or from the device.
+		/// Without it the value is only shown, in a read-only box; it changes by nudging or from
+		/// the device.
 		/// </summary>
 		public bool DropDownView {
-			get { return comboBoxValue.Enabled; }
-			set { comboBoxValue.Enabled = value; }
+			get { return dropDownView; }
+			set {
+				dropDownView = value;
+				comboBoxValue.Visible = value;
+				textBoxValue.Visible = !value;
+			}
 		}
 		/// <summary>
 		/// With it a click on the label raises Stated.
@@ -176,6 +192,7 @@ namespace RalsaNiaControls
 				labelName.SetBounds(0, 0, left, Height);
 			}
 			comboBoxValue.SetBounds(left, top, displaySize, height);
+			textBoxValue.SetBounds(left, top, displaySize, height);
 			buttonDown.SetBounds(left + displaySize, top, button, height);
 			buttonUp.SetBounds(left + displaySize + button, top, button, height);
 			buttonDown.Visible = nudgeView;
@@ -184,6 +201,7 @@ namespace RalsaNiaControls
 
 		private void comboBoxValue_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			textBoxValue.Text = Convert.ToString(comboBoxValue.SelectedItem);
 			if (!fromCode && Changed != null) {
 				Changed(this, new RalsaNiaControl1_EventArgs(comboBoxValue.SelectedItem));
 			}
