@@ -183,11 +183,13 @@ namespace JH.CommBase
 			}
 		}
 
+		/// <summary>
+		/// A byte that cannot be written is dropped, as on a serial line with nobody at the other
+		/// end; a lost line shows on the receiving side.
+		/// </summary>
 		private void Write(byte c)
 		{
-			if( !Online ) return;
-			if( (long)write(fd, new byte[] { c }, new IntPtr(1)) < 0 )
-				throw new CommPortException(Error(Marshal.GetLastWin32Error()));
+			if( Online ) write(fd, new byte[] { c }, new IntPtr(1));
 		}
 
 		private void ReceiveThread()
