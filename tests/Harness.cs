@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -19,6 +20,27 @@ public class Harness : IDisposable
 	public readonly string port;
 	private readonly Process socat;
 	private readonly List<string> written = new List<string>();
+
+	[DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+	[DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
+
+	/// <summary>
+	/// Waits until the display answers before Windows Forms first opens it: a failed first open
+	/// (seen now and then here, right after another X client ends) would fail every test.
+	/// </summary>
+	static Harness()
+	{
+		for( int i = 0; i < 50; i++ )
+		{
+			IntPtr display = XOpenDisplay(IntPtr.Zero);
+			if( display != IntPtr.Zero )
+			{
+				XCloseDisplay(display);
+				return;
+			}
+			Thread.Sleep(100);
+		}
+	}
 
 	public Harness()
 	{
