@@ -783,7 +783,7 @@ public class TermForm : System.Windows.Forms.Form
 				data = "Up";
 			else if( data == "2" )
 				data = "Stop";
-			return;
+			break;
 		case "46":
 			param = "Spacing";
 			if( data == "0" ) data = "50";
@@ -1200,9 +1200,9 @@ public class TermForm : System.Windows.Forms.Form
 		while( 0 < busy-- ) System.Threading.Thread.Sleep(10);
 
 		ShowMsg(">> " + command);
-		// Each char is cast to a byte, so only characters up to 255 pass unchanged. A CR (13) ends
-		// every command.
-		for( int i = 0; i < command.Length; i++ ) BaseTerm.term.SendChar((byte)command[i]);
+		// Each char goes out as one byte: characters up to 255 pass unchanged and any other as '?'.
+		// A CR (13) ends every command.
+		for( int i = 0; i < command.Length; i++ ) BaseTerm.term.SendChar(command[i] <= 255 ? (byte)command[i] : (byte)'?');
 		BaseTerm.term.SendChar(13);
 
 		// Spaces out the next command by 7 ticks of the 10 ms one-shot timer, about 70 ms.

@@ -167,6 +167,9 @@ public class JobTests : IDisposable
 		Assert.Equal("Chang/31/Z/V", h.Value(h.form, "textBox1"));
 		h.Press("buttonCommand");
 		Assert.Equal("Chang/31/", h.Value(h.form, "textBoxS"));
+		((ComboBox)h.Find(h.form, "comboBox2")).Text = "0x";
+		((ComboBox)h.Find(h.form, "comboBox1")).SelectedItem = "State";
+		Assert.False(h.Find(h.form, "buttonCommand").Enabled);
 		h.Press("buttonClr");
 		Assert.Equal("", h.Monitor);
 	}

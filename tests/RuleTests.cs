@@ -84,6 +84,10 @@ public class RuleTests : IDisposable
 		h.Reply("State/31/2/9");
 		h.Show(h.Room(2), "VolumeControl", "9");
 		Assert.Contains("State/31/2/2.", h.Monitor);
+		// Nor may a short reply of six or seven characters.
+		h.Reply("Error/1");
+		h.Reply("State/31/2/7");
+		h.Show(h.Room(2), "VolumeControl", "7");
 
 		string down = Path.Combine(h.folder, "cap");
 		h.Type("IR_Dn/File/1/" + down, '\r');

@@ -232,7 +232,7 @@ namespace LandaDex
  		private void textBoxS_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
  		{
             string par;
-            byte val = (byte)e.KeyChar;
+            int val = e.KeyChar;
 
             // send command when RETURN/ENTER key pressed
             if(val == (byte)13)
@@ -451,10 +451,11 @@ namespace LandaDex
 
             textBox1.Text = "";
             com = comboBox1.Text;
+            if (com != "State" && com != "Chang" && com != "Nudge") return false;
             // Takes the two characters after the leading "0x", so "0x31  Volume" gives "31". A
             // separator row gives "==", which is not a key, and free text shorter than four
-            // characters throws ArgumentOutOfRangeException, so the Copy button stays at its last
-            // state.
+            // characters forms no command.
+            if (comboBox2.Text.Length < 4) return false;
             sub = comboBox2.Text.Substring(2, 2);
             object index = LookupTables.TableSix[sub];
             if (index == null) return false;

@@ -861,8 +861,8 @@ namespace LandaDex
 
 		/// <summary>
 		/// Each colHash key is the field name SetData receives and also what the event handlers
-		/// derive from control names, so the two must match. Tuning, source select and preset
-		/// select are left out, so SetData cannot set them.
+		/// derive from control names, so the two must match. Source select and preset select are
+		/// left out, so SetData cannot set them.
 		/// </summary>
 		private void InitializeFurther()
 		{
@@ -927,6 +927,7 @@ namespace LandaDex
 			TuningControl.AddItems(new object[] {"Down", "Up", "Stop"});
 			// Tuning opens on "Stop".
 			TuningControl.Index = 2;
+			colHash.Add("Tuning", TuningControl);
 			SensitivityControl.AddItems(new object[] {"Low", "Middle", "High"});
 			
 			colHash.Add("Sensitivity", SensitivityControl);
