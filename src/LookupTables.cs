@@ -11,6 +11,6 @@ internal class LookupTables
     internal static Hashtable TableThree;
     internal static Hashtable TableFour;
     internal static Hashtable TableFive;
-    internal static Hashtable TableSix;
+    internal static Hashtable SubCommandIndex;
 
 }

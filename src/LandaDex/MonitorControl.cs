@@ -411,7 +411,7 @@ namespace LandaDex
             // The sub-command table is built once on first use and then shared through
             // LookupTables. Its keys must match the hex text in comboBox2, written upper case, so
             // "4A" and not "4a".
-            if (LookupTables.TableSix == null)
+            if (LookupTables.SubCommandIndex == null)
             {
                 Hashtable myHashtable = new Hashtable(60, 0.5F);
                 myHashtable.Add("01", 0); // "Version",
@@ -443,7 +443,7 @@ namespace LandaDex
                 myHashtable.Add("48", 26); // "Emphasis",
                 myHashtable.Add("49", 27); // "Reception",
                 myHashtable.Add("4A", 28); // "Preset Frequency",
-                LookupTables.TableSix = myHashtable;
+                LookupTables.SubCommandIndex = myHashtable;
             }
             string com;
             string sub;
@@ -457,7 +457,7 @@ namespace LandaDex
             // characters forms no command.
             if (comboBox2.Text.Length < 4) return false;
             sub = comboBox2.Text.Substring(2, 2);
-            object index = LookupTables.TableSix[sub];
+            object index = LookupTables.SubCommandIndex[sub];
             if (index == null) return false;
             // Each case maps a sub-command index to the path that follows command/sub. An empty
             // path means the built string ends at the sub-command.
