@@ -762,7 +762,7 @@ public class TermForm : System.Windows.Forms.Form
 		case "42":
 			param = "FMFreq";
 			n = Convert.ToInt32(data);
-			d = (double)(n) / 100.0;
+			d = n / 100.0;
 			data = d.ToString();
 			break;
 		case "43":
@@ -808,7 +808,7 @@ public class TermForm : System.Windows.Forms.Form
 
 			param = "FMFreq";
 			n = Convert.ToInt32(data);
-			d = (double)(n) / 100.0;
+			d = n / 100.0;
 			data = d.ToString();
 			obj.SetData(param, data);
 
@@ -826,7 +826,7 @@ public class TermForm : System.Windows.Forms.Form
 			if( token.Length < 5 ) return;
 
 			n = Convert.ToInt32(token[4]);
-			d = (double)(n) / 100.0;
+			d = n / 100.0;
 			data += "/"+d.ToString();
 			break;
 		default: return;
@@ -1026,7 +1026,7 @@ public class TermForm : System.Windows.Forms.Form
 			param = "FMFreq";
 			data = token[3];
 			n = Convert.ToInt32(data);
-			d = (double)(n) / 100.0;
+			d = n / 100.0;
 			data = d.ToString();
 			obj.SetData(param, data);
 

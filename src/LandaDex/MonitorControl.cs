@@ -235,7 +235,7 @@ namespace LandaDex
             int val = e.KeyChar;
 
             // send command when RETURN/ENTER key pressed
-            if(val == (byte)13)
+            if(val == 13)
             {
                 par = textBoxS.Text;
                 // With no subscriber the command is only echoed locally in the message colour, so
