@@ -365,8 +365,7 @@ namespace LandaDex
 
         public void ShowMsg(string s)
         {
-            int type = 3;
-            ToMonitor(s, type);
+            ToMonitor(s, 3);
         }
 
         /// <summary>

@@ -965,10 +965,8 @@ namespace LandaDex
 			setting = true;
 			groupBox1.Size = new Size(124, 115);
 			groupBox2.Location = new Point(2, 120);
-			string str = "Version";
-			Stated(this, new RalsaNiaControl_EventArgs(str, "", room_number, ""));
-			str = "ExtIR";
-			Stated(this, new RalsaNiaControl_EventArgs(str, room_number));
+			Stated(this, new RalsaNiaControl_EventArgs("Version", "", room_number, ""));
+			Stated(this, new RalsaNiaControl_EventArgs("ExtIR", room_number));
 		}
 
 		private void StatusButton_Click(object sender, System.EventArgs e)
@@ -997,9 +995,8 @@ namespace LandaDex
 			// slot and is refused until one is chosen.
 			if (str == "SourceName") {
 				if (SourceSelectControl.Index < 0) {
-					string str2 = ">>>> Select Source First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Source First!"));
 					}
 					return;
 				} else {
@@ -1009,9 +1006,8 @@ namespace LandaDex
 				}
 			} else if (str == "PresetName") {
 				if (PresetSelectControl.Index < 0) {
-					string str2 = ">>>> Select Preset First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
@@ -1021,9 +1017,8 @@ namespace LandaDex
 				}
 			} else if (str == "PresetFreq") {
 				if (PresetSelectControl.Index < 0) {
-					string str2 = ">>>> Select Preset First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
@@ -1105,9 +1100,8 @@ namespace LandaDex
 				return;
 			} else if (str == "SourceName") {
 				if (SourceSelectControl.Index < 0) {
-					string str2 = ">>>> Select Source First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Source First!"));
 					}
 					return;
 				} else {
@@ -1117,9 +1111,8 @@ namespace LandaDex
 				}
 			} else if (str == "PresetName") {
 				if (PresetSelectControl.Index < 0) {
-					string str2 = ">>>> Select Preset First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
@@ -1163,9 +1156,8 @@ namespace LandaDex
 				// at index 0 is sent as "1".
 				int spos = SourceNameControl.Index + 1;
 				if (SourceSelectControl.Index < 0) {
-					string str2 = ">>>> Select Source First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Source First!"));
 					}
 					return;
 				} else {
@@ -1176,9 +1168,8 @@ namespace LandaDex
 			} else if (str == "PresetName") {
 				int spos = PresetNameControl.Index + 1;
 				if (PresetSelectControl.Index < 0) {
-					string str2 = ">>>> Select Preset First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				}
@@ -1187,9 +1178,8 @@ namespace LandaDex
 				return;
 			} else if (str == "PresetFreq") {
 				if (PresetSelectControl.Index < 0) {
-					string str2 = ">>>> Select Preset First!";
 					if (SendCommand != null) {
-						SendCommand(this, new RalsaNiaSimple_EventArgs(str2));
+						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
