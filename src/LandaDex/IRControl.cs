@@ -244,18 +244,18 @@ namespace LandaDex
 		/// </summary>
 		public void SetData(string field, string data)
 		{
-			string[] str = data.Split('/');
-			if (str[0] != (string) SourceControl.SelectedItem) {
+			string[] token = data.Split('/');
+			if (token[0] != (string) SourceControl.SelectedItem) {
 				return;
 			}
-			if (field == "IRFreq" && str.Length == 2) {
-				if (str[1] == "0") {
+			if (field == "IRFreq" && token.Length == 2) {
+				if (token[1] == "0") {
 					IRFreqControl.SelectedItem = "38";
-				} else if (str[1] == "1") {
+				} else if (token[1] == "1") {
 					IRFreqControl.SelectedItem = "56";
 				}
-			} else if (field == "Macro" && str.Length == 3 && str[1] == (string) KeyControl.SelectedItem) {
-				MacroControl.SelectedItem = str[2];
+			} else if (field == "Macro" && token.Length == 3 && token[1] == (string) KeyControl.SelectedItem) {
+				MacroControl.SelectedItem = token[2];
 			}
 		}
 	}

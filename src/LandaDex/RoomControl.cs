@@ -981,53 +981,53 @@ namespace LandaDex
 			if (Stated == null) {
 				return;
 			}
-			string str = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
+			string field = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
 			// The event key is the control's Name up to "Control", e.g. "Eq10kControl" gives
 			// "Eq10k"; renaming a control changes the key it sends, and a Name without "Control"
 			// throws.
-			str = str.Substring(0, str.IndexOf("Control"));
+			field = field.Substring(0, field.IndexOf("Control"));
 			// Member names cannot start with a digit, so the 3D control is named ThreeD and mapped
 			// back here.
-			if (str == "ThreeD") {
-				str="3D";
+			if (field == "ThreeD") {
+				field="3D";
 			}
 			// Source and preset names are stored per slot, so the request carries the selected
 			// slot and is refused until one is chosen.
-			if (str == "SourceName") {
+			if (field == "SourceName") {
 				if (SourceSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Source First!"));
 					}
 					return;
 				} else {
-					Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+					Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 															(string) SourceSelectControl.SelectedItem, ""));
 					return;
 				}
-			} else if (str == "PresetName") {
+			} else if (field == "PresetName") {
 				if (PresetSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
-					Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+					Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 															(string) PresetSelectControl.SelectedItem, ""));
 					return;
 				}
-			} else if (str == "PresetFreq") {
+			} else if (field == "PresetFreq") {
 				if (PresetSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
-					Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+					Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 															(string) PresetSelectControl.SelectedItem, ""));
 					return;
 				}
 			} else {
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number));
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number));
 			}
 		}
 
@@ -1037,25 +1037,25 @@ namespace LandaDex
 				return;
 			}
 			// Nudge items are read as "Up" or "Down"; the slot pickers ignore anything else.
-			string sets = (string) e.Item;
-			string str = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
-			str = str.Substring(0, str.IndexOf("Control"));
-			if (str == "ThreeD") {
-				str="3D";
+			string direction = (string) e.Item;
+			string field = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
+			field = field.Substring(0, field.IndexOf("Control"));
+			if (field == "ThreeD") {
+				field="3D";
 			}
 			// Stepping the slot picker wraps at both ends, e.g. Up from "RN" (last of 6) goes to
 			// "1", then asks for that slot's name instead of sending a nudge.
-			if (str == "SourceSelect") {
+			if (field == "SourceSelect") {
 				int index = SourceSelectControl.Index;
 				if (SourceSelectControl.Count == 0) {
 					return;
 				}
-				if (sets == "Up") {
+				if (direction == "Up") {
 					index++;
 					if (index >= SourceSelectControl.Count) {
 						index = 0;
 					}
-				} else if (sets == "Down") {
+				} else if (direction == "Down") {
 					index--;
 					if (index < 0) {
 						index = SourceSelectControl.Count - 1;
@@ -1065,22 +1065,22 @@ namespace LandaDex
 				}
 				SourceSelectControl.Index = index;
 	
-				str = "SourceName";
+				field = "SourceName";
 
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) SourceSelectControl.SelectedItem, ""));
 				return;
-			} else if (str == "PresetSelect") {
+			} else if (field == "PresetSelect") {
 				int index = PresetSelectControl.Index;
 				if (PresetSelectControl.Count == 0) {
 					return;
 				}
-				if (sets == "Up") {
+				if (direction == "Up") {
 					index++;
 					if (index >= PresetSelectControl.Count) {
 						index = 0;
 					}
-				} else if (sets == "Down") {
+				} else if (direction == "Down") {
 					index--;
 					if (index < 0) {
 						index = PresetSelectControl.Count - 1;
@@ -1090,40 +1090,40 @@ namespace LandaDex
 				}
 
 				PresetSelectControl.Index = index;
-				str = "PresetName";
+				field = "PresetName";
 				// A preset slot has both a name and a frequency, so both are requested.
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) PresetSelectControl.SelectedItem, ""));
-				str = "PresetFreq";
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+				field = "PresetFreq";
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) PresetSelectControl.SelectedItem, ""));
 				return;
-			} else if (str == "SourceName") {
+			} else if (field == "SourceName") {
 				if (SourceSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Source First!"));
 					}
 					return;
 				} else {
-					Nudged(this, new RalsaNiaControl_EventArgs(str, room_number,
-															(string) SourceSelectControl.SelectedItem, sets));
+					Nudged(this, new RalsaNiaControl_EventArgs(field, room_number,
+															(string) SourceSelectControl.SelectedItem, direction));
 					return;
 				}
-			} else if (str == "PresetName") {
+			} else if (field == "PresetName") {
 				if (PresetSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
 					}
 					return;
 				} else {
-					Nudged(this, new RalsaNiaControl_EventArgs(str, room_number,
-															(string) PresetSelectControl.SelectedItem, sets));
+					Nudged(this, new RalsaNiaControl_EventArgs(field, room_number,
+															(string) PresetSelectControl.SelectedItem, direction));
 					return;
 				}
-			} else if (str == "PresetFreq") {
+			} else if (field == "PresetFreq") {
 				return;
 			} else
-				Nudged(this, new RalsaNiaControl_EventArgs(str, room_number, sets));
+				Nudged(this, new RalsaNiaControl_EventArgs(field, room_number, direction));
 		}
 
 		private void RalsaNiaControl1_Changed(object sender, RalsaNiaControls.RalsaNiaControl1_EventArgs e)
@@ -1131,27 +1131,27 @@ namespace LandaDex
 			if (Changed == null) {
 				return;
 			}
-			string idat = (string) e.Item;
-			string str = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
-			str = str.Substring(0, str.IndexOf("Control"));
-			if (str == "ThreeD") {
-				str="3D";
+			string item = (string) e.Item;
+			string field = ((RalsaNiaControls.RalsaNiaControl1) sender).Name;
+			field = field.Substring(0, field.IndexOf("Control"));
+			if (field == "ThreeD") {
+				field="3D";
 			}
 			// Choosing a slot only reads back its stored name; nothing is written.
-			if (str == "SourceSelect") {
-				str = "SourceName";
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+			if (field == "SourceSelect") {
+				field = "SourceName";
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) SourceSelectControl.SelectedItem, ""));
 				return;
-			} else if (str == "PresetSelect") {
-				str = "PresetName";
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+			} else if (field == "PresetSelect") {
+				field = "PresetName";
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) PresetSelectControl.SelectedItem, ""));
-				str = "PresetFreq";
-				Stated(this, new RalsaNiaControl_EventArgs(str, room_number,
+				field = "PresetFreq";
+				Stated(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) PresetSelectControl.SelectedItem, ""));
 				return;
-			} else if (str == "SourceName") {
+			} else if (field == "SourceName") {
 				// Names go out counting from 1, matching the count SetData takes back, e.g. "CD"
 				// at index 0 is sent as "1".
 				int spos = SourceNameControl.Index + 1;
@@ -1161,11 +1161,11 @@ namespace LandaDex
 					}
 					return;
 				} else {
-					Changed(this, new RalsaNiaControl_EventArgs(str, room_number,
+					Changed(this, new RalsaNiaControl_EventArgs(field, room_number,
 															(string) SourceSelectControl.SelectedItem, spos.ToString()));
 					return;
 				}
-			} else if (str == "PresetName") {
+			} else if (field == "PresetName") {
 				int spos = PresetNameControl.Index + 1;
 				if (PresetSelectControl.Index < 0) {
 					if (SendCommand != null) {
@@ -1173,10 +1173,10 @@ namespace LandaDex
 					}
 					return;
 				}
-				Changed(this, new RalsaNiaControl_EventArgs(str, room_number,
+				Changed(this, new RalsaNiaControl_EventArgs(field, room_number,
 														(string) PresetSelectControl.SelectedItem, spos.ToString()));
 				return;
-			} else if (str == "PresetFreq") {
+			} else if (field == "PresetFreq") {
 				if (PresetSelectControl.Index < 0) {
 					if (SendCommand != null) {
 						SendCommand(this, new RalsaNiaSimple_EventArgs(">>>> Select Preset First!"));
@@ -1185,12 +1185,12 @@ namespace LandaDex
 				} else {
 					// Unlike the other branches there is no return, but nothing follows, so the
 					// result is the same.
-					Changed(this, new RalsaNiaControl_EventArgs(str, room_number,
-															(string) PresetSelectControl.SelectedItem, idat));
+					Changed(this, new RalsaNiaControl_EventArgs(field, room_number,
+															(string) PresetSelectControl.SelectedItem, item));
 					
 				}
 			} else 
-				Changed(this, new RalsaNiaControl_EventArgs(str, room_number, idat));
+				Changed(this, new RalsaNiaControl_EventArgs(field, room_number, item));
 		}
 
 		public void SetData(string field, string data)
@@ -1204,19 +1204,19 @@ namespace LandaDex
 				// Expects "key/n" with n counting from 1, e.g. "RN/3" names the room with
 				// StoredNames[2]; a limit of 3 makes "a/b/c" fail the length check instead of
 				// merging "b/c".
-				string[] str = data.Split(new char[] {'/'}, 3);
-				if (str.Length != 2) {
+				string[] token = data.Split(new char[] {'/'}, 3);
+				if (token.Length != 2) {
 					return;
 				}
 				// Convert.ToInt32 throws on a non-numeric count, and that exception is not caught
 				// here.
-				int m = Convert.ToInt32(str[1])-1;
+				int m = Convert.ToInt32(token[1])-1;
 				if ((m < 0) || (StoredNames.Length <= m)) {
 					return;
 				}
 				// "RN" is the room's own name entry, so it titles the group box rather than a
 				// source.
-				if (str[0] == "RN") {
+				if (token[0] == "RN") {
 					if (StoredNames[m].Length > 0) {
 						groupBox1.Text = StoredNames[m] + " " + room_number;
 					} else {
@@ -1225,26 +1225,26 @@ namespace LandaDex
 				}
 				// Only the name box for the source now playing and the picker for the source being
 				// edited are updated; other keys are dropped.
-				if (str[0] == (string) SourceControl.SelectedItem) {
+				if (token[0] == (string) SourceControl.SelectedItem) {
 					SourceNameBox.Text = StoredNames[m];
 				}
-				if (str[0] == (string) SourceSelectControl.SelectedItem) {
+				if (token[0] == (string) SourceSelectControl.SelectedItem) {
 					SourceNameControl.Index = m;
 				}
 				return;
 			} else if (field == "PresetName") {
-				string[] str = data.Split(new char[] {'/'}, 3);
-				if (str.Length != 2) {
+				string[] token = data.Split(new char[] {'/'}, 3);
+				if (token.Length != 2) {
 					return;
 				}
-				int m = Convert.ToInt32(str[1])-1;
+				int m = Convert.ToInt32(token[1])-1;
 				if ((m < 0) || (StoredNames.Length <= m)) {
 					return;
 				}
-				if (str[0] == (string) PresetControl.SelectedItem) {
+				if (token[0] == (string) PresetControl.SelectedItem) {
 					PresetNameBox.Text = StoredNames[m];
 				}
-				if (str[0] == (string) PresetSelectControl.SelectedItem) {
+				if (token[0] == (string) PresetSelectControl.SelectedItem) {
 					PresetNameControl.Index = m;
 				}
 				return;
@@ -1258,13 +1258,13 @@ namespace LandaDex
 				VersionBox.Text = " Ver. " + data;
 				return;
 			} else if (field == "PresetFreq") {
-				string[] str = data.Split(new char[] {'/'}, 3);
-				if (str.Length != 2) {
+				string[] token = data.Split(new char[] {'/'}, 3);
+				if (token.Length != 2) {
 					return;
 				}
 				
-				if (str[0] == (string) PresetSelectControl.SelectedItem) {
-					PresetFreqControl.SelectedItem = str[1];
+				if (token[0] == (string) PresetSelectControl.SelectedItem) {
+					PresetFreqControl.SelectedItem = token[1];
 				}
 				return;
 			}
