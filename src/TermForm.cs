@@ -336,7 +336,7 @@ public class TermForm : System.Windows.Forms.Form
 		this.MinimumSize = new System.Drawing.Size(434, 180);
 		this.Name = "TermForm";
 		this.Text = " MusicaTools 3.0";
-		this.Load += new System.EventHandler(this.BaseTermForm_Load);
+		this.Load += new System.EventHandler(this.TermForm_Load);
 		((System.ComponentModel.ISupportInitialize)(this.timer1)).EndInit();
 		this.ResumeLayout(false);
 
@@ -344,7 +344,7 @@ public class TermForm : System.Windows.Forms.Form
 
 	#region
 
-	private void BaseTermForm_Load(object sender, System.EventArgs e)
+	private void TermForm_Load(object sender, System.EventArgs e)
 	{
 		buttonO.Focus();
 	}
@@ -1423,7 +1423,7 @@ public class TermForm : System.Windows.Forms.Form
 		if( checkBoxBroad.Checked ) z = "0";
 		else z = e.Room;
 		
-		string d1 = e.Data;
+		string data = e.Data;
 		string sel = e.Parameter;
 
 		string param = e.Field;
@@ -1432,33 +1432,33 @@ public class TermForm : System.Windows.Forms.Form
 		{
 		case "Version":                                                     return;
 		case "Source": t = "11";
-					if( d1 == "Off" ) d1 = "0";
-					else if( d1 == "EXT" ) d1 = "E";
-					else if( d1 == "FM" ) d1 = "F";                         break;
+					if( data == "Off" ) data = "0";
+					else if( data == "EXT" ) data = "E";
+					else if( data == "FM" ) data = "F";                     break;
 		case "SourceName": t = "12"; if( sel.Length == 0 ) return; 
 					if( sel == "EXT") sel = "E";
 					else if( sel == "RN" ) sel = "R";              break;
 		case "IRFreq": t = "13"; if( sel.Length == 0 ) return; z = "";
-					if( d1 == "38" ) d1 = "0";
-					else if( d1 == "56" ) d1 = "1";                         break;
+					if( data == "38" ) data = "0";
+					else if( data == "56" ) data = "1";                     break;
 		case "ExtIR": t = "14";
-					if( d1 == "38" ) d1 = "0";
-					else if( d1 == "56" ) d1 = "1";                         break;
+					if( data == "38" ) data = "0";
+					else if( data == "56" ) data = "1";                     break;
 		case "Macro": t = "15"; if( sel.Length == 0 ) return;               break;
 		case "Color": t = "21";
-					if( d1 == "1" ) d1 = "0";
-					else if( d1 == "2" ) d1 = "1";                          break;
+					if( data == "1" ) data = "0";
+					else if( data == "2" ) data = "1";                      break;
 		// Inverse of DispatchState's brightness scaling, truncated: 100 gives 8, 38 gives 3.
-		case "Bright": t = "22"; n = Convert.ToInt32(d1) * 10 / 125; d1 = n.ToString(); break;
+		case "Bright": t = "22"; n = Convert.ToInt32(data) * 10 / 125; data = n.ToString(); break;
 		case "AmpOut": t = "23";
-					if( d1 == "I" ) d1 = "0";
-					else if( d1 == "I+E" ) d1 = "1";
-					else if( d1 == "EV" ) d1 = "2";
-					else if( d1 == "EF" ) d1 = "3";                         break;
+					if( data == "I" ) data = "0";
+					else if( data == "I+E" ) data = "1";
+					else if( data == "EV" ) data = "2";
+					else if( data == "EF" ) data = "3";                     break;
 		case "Speaker": t = "24";
-					if( d1 == "4" ) d1 = "0";
-					else if( d1 == "6" ) d1 = "1";
-					else if( d1 == "8" ) d1 = "2";                          break;
+					if( data == "4" ) data = "0";
+					else if( data == "6" ) data = "1";
+					else if( data == "8" ) data = "2";                      break;
 		case "Door": t = "25"; z = "";                                      break;
 		case "Phone": t = "26"; z = "";                                     break;
 		case "Switch": t = "27"; z = "";                                    break;
@@ -1466,49 +1466,49 @@ public class TermForm : System.Windows.Forms.Form
 		case "Balance": t = "32";
 					// Reads only the one digit after "R-" or "L-", so offsets must be 0 to 9.
 					// "R-3" becomes 5, "L-3" becomes 11, and "0" becomes 8.
-					if( d1[0] == 'R' ) { n = 8 - Convert.ToInt32(d1.Substring(2, 1)); d1 = n.ToString(); }
-					else if( d1[0] == 'L' ) { n = 8 + Convert.ToInt32(d1.Substring(2, 1)); d1 = n.ToString(); }
-					else if( d1 == "0") d1 = "8";                           break;
+					if( data[0] == 'R' ) { n = 8 - Convert.ToInt32(data.Substring(2, 1)); data = n.ToString(); }
+					else if( data[0] == 'L' ) { n = 8 + Convert.ToInt32(data.Substring(2, 1)); data = n.ToString(); }
+					else if( data == "0") data = "8";                       break;
 		case "Mute": t = "33";
-					if( d1 == "Off" ) d1 = "0";
-					else if( d1 == "On" ) d1 = "1";                         break;
+					if( data == "Off" ) data = "0";
+					else if( data == "On" ) data = "1";                     break;
 		case "Loud": t = "34";
-					if( d1 == "Off" ) d1 = "0";
-					else if( d1 == "On" ) d1 = "1";                         break;
+					if( data == "Off" ) data = "0";
+					else if( data == "On" ) data = "1";                     break;
 		case "3D": t = "35";
-					if( d1 == "Off" ) d1 = "0";
-					else if( d1 == "On" ) d1 = "1";                         break;
-		case "Eq100": t = "36"; sel = "1"; n = Convert.ToInt32(d1) + 13; d1 = n.ToString(); break;
-		case "Eq300": t = "36"; sel = "2"; n = Convert.ToInt32(d1) + 13; d1 = n.ToString(); break;
-		case "Eq1k": t = "36"; sel = "3"; n = Convert.ToInt32(d1) + 13; d1 = n.ToString(); break;
-		case "Eq3k": t = "36"; sel = "4"; n = Convert.ToInt32(d1) + 13; d1 = n.ToString(); break;
-		case "Eq10k": t = "36"; sel = "5"; n = Convert.ToInt32(d1) + 13; d1 = n.ToString(); break;
+					if( data == "Off" ) data = "0";
+					else if( data == "On" ) data = "1";                     break;
+		case "Eq100": t = "36"; sel = "1"; n = Convert.ToInt32(data) + 13; data = n.ToString(); break;
+		case "Eq300": t = "36"; sel = "2"; n = Convert.ToInt32(data) + 13; data = n.ToString(); break;
+		case "Eq1k": t = "36"; sel = "3"; n = Convert.ToInt32(data) + 13; data = n.ToString(); break;
+		case "Eq3k": t = "36"; sel = "4"; n = Convert.ToInt32(data) + 13; data = n.ToString(); break;
+		case "Eq10k": t = "36"; sel = "5"; n = Convert.ToInt32(data) + 13; data = n.ToString(); break;
 		case "PresetName": t = "41"; if( sel.Length == 0 ) return;          break;
 		// Inverse of the hundredths scaling: "89.5" is sent as 8950.
-		case "FMFreq": t = "42"; d = Convert.ToDouble(d1) * 100.0; d1 = d.ToString(); break;
+		case "FMFreq": t = "42"; d = Convert.ToDouble(data) * 100.0; data = d.ToString(); break;
 		case "Mode": t = "43";
-					if( d1 == "MT" ) d1 = "0";
-					else if( d1 == "SE" ) d1 = "1";
-					else if( d1 == "SC" ) d1 = "2";
-					else if( d1 == "PR" ) d1 = "3";                         break;
+					if( data == "MT" ) data = "0";
+					else if( data == "SE" ) data = "1";
+					else if( data == "SC" ) data = "2";
+					else if( data == "PR" ) data = "3";                     break;
 		case "Preset": t = "44";                                            break;
 		case "Tuning": t = "45";
-					if( d1 == "Down" ) d1 = "0";
-					else if( d1 == "Up" ) d1 = "1";
-					else if( d1 == "Stop" ) d1 = "2";                       break;
+					if( data == "Down" ) data = "0";
+					else if( data == "Up" ) data = "1";
+					else if( data == "Stop" ) data = "2";                   break;
 		case "Spacing": t = "46";
-					if( d1 == "50" ) d1 = "0";
-					else if( d1 == "100" ) d1 = "1";
-					else if( d1 == "200" ) d1 = "2";                        break;
+					if( data == "50" ) data = "0";
+					else if( data == "100" ) data = "1";
+					else if( data == "200" ) data = "2";                    break;
 		case "Sensitivity": t = "47";
-					if( d1 == "Low" ) d1 = "0";
-					else if( d1 == "Middle" ) d1 = "1";
-					else if( d1 == "High") d1 = "2";                        break;
+					if( data == "Low" ) data = "0";
+					else if( data == "Middle" ) data = "1";
+					else if( data == "High") data = "2";                    break;
 		case "Emphasis": t = "48";
-					if( d1 == "50") d1 = "0";
-					else if( d1 == "75" ) d1 = "1";                         break;
-		case "Reception": t = "42"; d = Convert.ToDouble(d1) * 100.0; d1 = d.ToString(); break;
-		case "PresetFreq": t = "4A"; if( sel.Length == 0 ) return; d = Convert.ToDouble(d1) * 100.0; d1 = d.ToString(); break;
+					if( data == "50") data = "0";
+					else if( data == "75" ) data = "1";                     break;
+		case "Reception": t = "42"; d = Convert.ToDouble(data) * 100.0; data = d.ToString(); break;
+		case "PresetFreq": t = "4A"; if( sel.Length == 0 ) return; d = Convert.ToDouble(data) * 100.0; data = d.ToString(); break;
 		default: return;
 		}
 
@@ -1520,7 +1520,7 @@ public class TermForm : System.Windows.Forms.Form
 		s = "Chang/" + t;
 		if( z.Length > 0 ) s += "/" + z;
 		if( sel.Length > 0 ) s += "/" + sel;
-		s += "/" + d1;
+		s += "/" + data;
 		SendCommand(s);
 	}
 
